@@ -10,10 +10,6 @@ using System.Globalization;
 
 using ABB.Robotics.Controllers;
 using ABB.Robotics.Controllers.IOSystemDomain;
-using ABB.Robotics.Controllers.MotionDomain;
-using ABB.Robotics.Controllers.EventLogDomain;
-using ABB.Robotics.Controllers.FileSystemDomain;
-using ABB.Robotics.Controllers.ConfigurationDomain;
 using ABB.Robotics.Controllers.RapidDomain;
 
 using ABB.Robotics.Tps.Taf;
