@@ -78,6 +78,22 @@ namespace TpsViewWeldGuideTest
 			} while (waited.ElapsedMilliseconds < milliseconds);
 		}
 
+		/// <summary>
+		/// What the action writes to standard error, where GTPUMessageBox and the controller report.
+		/// </summary>
+		public static string StandardError(Action action) {
+			TextWriter standardError = Console.Error;
+			StringWriter reported = new StringWriter();
+			Console.SetError(reported);
+			try {
+				action();
+			}
+			finally {
+				Console.SetError(standardError);
+			}
+			return reported.ToString();
+		}
+
 		public void Dispose() {
 			View.Dispose();
 			File.Delete(_File);
