@@ -796,6 +796,8 @@ namespace TpsViewWeldGuide
         private void m_SelTask_SelectedIndexChanged(object sender, EventArgs e) {
             if (_FormInitialized) {
                 UpdateTaskNameVariables(m_SelTask.Text);
+                UpdateAnalogMetersMinMax();
+                _SensorConnected = false;   // the title is read again for the selected task's WeldGuide
                 ConnectRapidData(); 
             }
         }
