@@ -28,7 +28,7 @@ using ABB.Robotics.Processes.Arc;
 [assembly: ABB.Robotics.Tps.Taf.AssemblyBuildTime("2010-04-27T04:51:40")]
 [assembly: ABB.Robotics.AssemblyId("10046414-C0BD-4E4F-92C2-F545EFC19ABF")]
 [assembly: ABB.Robotics.Tps.Taf.TapAssemblySetup(ABB.Robotics.Tps.Resources.TpsViewManagerTap20.TapId, ABB.Robotics.Tps.Resources.TpsViewManagerTap20.Path, ABB.Robotics.Tps.Resources.TpsViewManagerTap20.Sequence, "Weld Guide", typeof(TpsViewWeldGuide.TpsViewWeldGuide), "Arc", "en-US")]
-[assembly: ABB.Robotics.Tps.Taf.TapAssemblyIcon("Research/abb-rws-multidemo/OnBrowserProcess/Newfolder/ArcWelding-2020-10-16/DotNetArcAddin/TpsViewWeldGuide/Resources/WeldGuide.ico")]
+[assembly: ABB.Robotics.Tps.Taf.TapAssemblyIcon("TpsViewWeldGuide/Resources/WeldGuide.ico")]
 #endregion
 
 namespace TpsViewWeldGuide
