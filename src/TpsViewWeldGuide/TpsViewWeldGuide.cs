@@ -46,7 +46,7 @@ namespace TpsViewWeldGuide
 		private ArcCtrlAnalogMeter _currentAnalogMeter;
 		// designer controls
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_SeamName;
-		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbSeamNme;
+		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbSeamName;
 		private ABB.Robotics.Tps.Windows.Forms.GroupBox m_grVoltageAnalogMeter;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_Voltage;
 		private ABB.Robotics.Tps.Windows.Forms.GroupBox m_grCurrentAnalogMeter;
@@ -64,7 +64,7 @@ namespace TpsViewWeldGuide
 		private ABB.Robotics.Tps.Windows.Forms.Led m_WgArcOn;
 		private ABB.Robotics.Tps.Windows.Forms.Led m_WgFault;
 		private ABB.Robotics.Tps.Windows.Forms.GroupBox m_grTrackData;
-		private ABB.Robotics.Tps.Windows.Forms.TpsLabel tpsLabel3;
+		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbTargetCurrent;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbGainZ;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbGainY;
 		private ABB.Robotics.Tps.Windows.Forms.TpsLabel m_lbTracktype;
@@ -140,7 +140,7 @@ namespace TpsViewWeldGuide
 						if(_Controller != null)
 						{
 							_FormInitialized = false;
-							DisconnectRapiddata();
+							DisconnectRapidData();
 							if(_Controller != null)
 							{
 								_Controller.Dispose();
@@ -170,7 +170,7 @@ namespace TpsViewWeldGuide
         private void InitializeComponent()
         {
             this.m_SeamName = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
-            this.m_lbSeamNme = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
+            this.m_lbSeamName = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_SelTask = new ABB.Robotics.Tps.Windows.Forms.ComboBox();
             this.m_grVoltageAnalogMeter = new ABB.Robotics.Tps.Windows.Forms.GroupBox();
             this.m_Voltage = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
@@ -193,7 +193,7 @@ namespace TpsViewWeldGuide
             this.m_Gain_Z = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_Gain_Y = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_TrackType = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
-            this.tpsLabel3 = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
+            this.m_lbTargetCurrent = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_lbGainZ = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_lbGainY = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
             this.m_lbTracktype = new ABB.Robotics.Tps.Windows.Forms.TpsLabel();
@@ -226,14 +226,14 @@ namespace TpsViewWeldGuide
             this.m_SeamName.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
             this.m_SeamName.Title = "\"\"";
             // 
-            // m_lbSeamNme
+            // m_lbSeamName
             // 
-            this.m_lbSeamNme.Font = ABB.Robotics.Tps.Windows.Forms.TpsFont.Font12b;
-            this.m_lbSeamNme.Location = new System.Drawing.Point(3, 31);
-            this.m_lbSeamNme.Size = new System.Drawing.Size(111, 23);
-            this.m_lbSeamNme.TabIndex = 3;
-            this.m_lbSeamNme.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
-            this.m_lbSeamNme.Title = "SeamName";
+            this.m_lbSeamName.Font = ABB.Robotics.Tps.Windows.Forms.TpsFont.Font12b;
+            this.m_lbSeamName.Location = new System.Drawing.Point(3, 31);
+            this.m_lbSeamName.Size = new System.Drawing.Size(111, 23);
+            this.m_lbSeamName.TabIndex = 3;
+            this.m_lbSeamName.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
+            this.m_lbSeamName.Title = "SeamName";
             // 
             // m_SelTask
             // 
@@ -427,7 +427,7 @@ namespace TpsViewWeldGuide
             this.m_grTrackData.Controls.Add(this.m_Gain_Z);
             this.m_grTrackData.Controls.Add(this.m_Gain_Y);
             this.m_grTrackData.Controls.Add(this.m_TrackType);
-            this.m_grTrackData.Controls.Add(this.tpsLabel3);
+            this.m_grTrackData.Controls.Add(this.m_lbTargetCurrent);
             this.m_grTrackData.Controls.Add(this.m_lbGainZ);
             this.m_grTrackData.Controls.Add(this.m_lbGainY);
             this.m_grTrackData.Controls.Add(this.m_lbTracktype);
@@ -479,14 +479,14 @@ namespace TpsViewWeldGuide
             this.m_TrackType.TextAlignment = System.Drawing.ContentAlignment.TopRight;
             this.m_TrackType.Title = "CenterLine";
             // 
-            // tpsLabel3
+            // m_lbTargetCurrent
             // 
-            this.tpsLabel3.Font = ABB.Robotics.Tps.Windows.Forms.TpsFont.Font12b;
-            this.tpsLabel3.Location = new System.Drawing.Point(3, 102);
-            this.tpsLabel3.Size = new System.Drawing.Size(90, 23);
-            this.tpsLabel3.TabIndex = 3;
-            this.tpsLabel3.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
-            this.tpsLabel3.Title = "Current";
+            this.m_lbTargetCurrent.Font = ABB.Robotics.Tps.Windows.Forms.TpsFont.Font12b;
+            this.m_lbTargetCurrent.Location = new System.Drawing.Point(3, 102);
+            this.m_lbTargetCurrent.Size = new System.Drawing.Size(90, 23);
+            this.m_lbTargetCurrent.TabIndex = 3;
+            this.m_lbTargetCurrent.TextAlignment = System.Drawing.ContentAlignment.TopLeft;
+            this.m_lbTargetCurrent.Title = "Current";
             // 
             // m_lbGainZ
             // 
@@ -642,7 +642,7 @@ namespace TpsViewWeldGuide
             this.Controls.Add(this.m_TotalCorrY);
             this.Controls.Add(this.m_WeaveWidth);
             this.Controls.Add(this.m_WeldSpeed);
-            this.Controls.Add(this.m_lbSeamNme);
+            this.Controls.Add(this.m_lbSeamName);
             this.Controls.Add(this.m_SeamName);
             this.Controls.Add(this.m_grTrackData);
             this.Controls.Add(this.m_grCorrections);
@@ -664,7 +664,7 @@ namespace TpsViewWeldGuide
             this.Controls.SetChildIndex(this.m_grCorrections, 0);
             this.Controls.SetChildIndex(this.m_grTrackData, 0);
             this.Controls.SetChildIndex(this.m_SeamName, 0);
-            this.Controls.SetChildIndex(this.m_lbSeamNme, 0);
+            this.Controls.SetChildIndex(this.m_lbSeamName, 0);
             this.Controls.SetChildIndex(this.m_WeldSpeed, 0);
             this.Controls.SetChildIndex(this.m_WeaveWidth, 0);
             this.Controls.SetChildIndex(this.m_TotalCorrY, 0);
@@ -834,7 +834,7 @@ namespace TpsViewWeldGuide
 
         private void ConnectRapidData(){
             if (_RapidDataConnected) {
-                this.DisconnectRapiddata();
+                this.DisconnectRapidData();
             }
             try {
                   // read access
@@ -936,7 +936,7 @@ namespace TpsViewWeldGuide
                 }
   }
 
-        private void DisconnectRapiddata() {
+        private void DisconnectRapidData() {
             try {
                   if (_RapidDataConnected) {
                         nWgTrackMode.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgTrackMode_ValueChanged);
