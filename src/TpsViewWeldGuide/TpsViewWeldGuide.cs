@@ -909,7 +909,7 @@ namespace TpsViewWeldGuide
                                                 _voltageAnalogMeter.MinLevel = tmpMin;
                                           }
                                     }
-                                    ((Control)_voltageAnalogMeter).Enabled = true;
+                                    _voltageAnalogMeter.Enabled = true;
                                     _voltageAnalogMeter.Value = _voltageAnalogMeter.MinLevel;
                               }
                         }
@@ -925,7 +925,7 @@ namespace TpsViewWeldGuide
                                                 _currentAnalogMeter.MinLevel = tmpMin;
                                           }
                                     }
-                                    ((Control)_currentAnalogMeter).Enabled = true;
+                                    _currentAnalogMeter.Enabled = true;
                                     _currentAnalogMeter.Value = _currentAnalogMeter.MinLevel;
                               }
                         }
@@ -1164,8 +1164,7 @@ namespace TpsViewWeldGuide
         }
 
         private void nWgInputsValueChanged(object sender, EventArgs e) {
-                  Num tmpNum = (Num) nWgInputs.Value;
-                  int tmpInt = Convert.ToInt32((double)tmpNum);
+                  int tmpInt = Convert.ToInt32((double) (Num) nWgInputs.Value);
                   if ((tmpInt & 1) >0) {
                         m_WgReady.Value = 1; 
                         if (_SensorConnected == false) {
@@ -1207,21 +1206,21 @@ namespace TpsViewWeldGuide
                   using(RapidData nIdRapidData = _Controller.Rapid.GetRapidData(_SelEquipTaskName, "sAwcEquip","nWgDeviceId")) {
                         using(RapidData nVerRapidData = _Controller.Rapid.GetRapidData(_SelEquipTaskName, "sAwcEquip","nWgVersion")) {
                               if (nIdRapidData != null && nVerRapidData != null) {
-                                    Num n29 = (Num) nIdRapidData.Value;
+                                    double deviceId = (double) (Num) nIdRapidData.Value;
                                     double dVersion = Convert.ToDouble(nVerRapidData.Value.ToString(), CultureInfo.InvariantCulture);
-                                    if ((double) n29 == 30.0 || (double) n29 == 31.0) {
+                                    if (deviceId == 30.0 || deviceId == 31.0) {
 
                                           tmpDevice = "III";
-                                          if ((double) n29 == 30.0 ) {
+                                          if (deviceId == 30.0 ) {
                                                 tmpFinOrBa = "BASIC";
                                           } 
                                           else {
                                                 tmpFinOrBa = "ADVANCED";
                                           }
                                     }
-                                    else if ((double) n29 == 40.0 || (double) n29 == 41.0) {
+                                    else if (deviceId == 40.0 || deviceId == 41.0) {
                                           tmpDevice = "IV";
-                                          if ((double) n29 == 40.0 ) {
+                                          if (deviceId == 40.0 ) {
                                                 tmpFinOrBa = "BASIC";
                                           } 
                                           else {
@@ -1233,7 +1232,7 @@ namespace TpsViewWeldGuide
                                           tmpFinOrBa = "BASIC";
                                     }
 
-                                    if ((double) n29 > 0.0) {
+                                    if (deviceId > 0.0) {
                                           this.Text = "Connected to WeldGuide " + tmpDevice+ ", Device Id: " + nIdRapidData.Value.ToString() + " Version: " + dVersion.ToString("#0.0") + " " + tmpFinOrBa;
                                     } 
                                     else {
