@@ -887,6 +887,8 @@ namespace TpsViewWeldGuide
                             
                   } 
             catch(Exception exc) {
+                  _RapidDataConnected = true;   // so that what was fetched before the error is released
+                  this.DisconnectRapidData();
                   GTPUMessageBox.Show(this, null, "ConnectRapidData error" + exc.Message);
             }
         }
@@ -939,18 +941,18 @@ namespace TpsViewWeldGuide
         private void DisconnectRapidData() {
             try {
                   if (_RapidDataConnected) {
-                        nWgTrackMode.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgTrackMode_ValueChanged);
-                        WgCurrentTrackData.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(WgCurrentTrackData_ValueChanged);
-                        nWgMainCurrent.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgMainCurrent_ValueChanged);
-                        nWgInputs.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgInputs_ValueChanged);
-                        nWgWeldLength.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgWeldLength_ValueChanged);
-                        nWgVoltage.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgVoltage_ValueChanged);
-                        nWgCurrent.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgCurrent_ValueChanged);
-                        psWgLatestCorr.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(psWgLatestCorr_ValueChanged);
-                        psWgTotalCorr.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(psWgTotalCorr_ValueChanged);
-                        IntCdata.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(IntCdata_ValueChanged);
-                        IntWeave.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(IntWeave_ValueChanged);
-                        stWgSeamName.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(stWgSeamName_ValueChanged);
+                        if (nWgTrackMode != null) nWgTrackMode.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgTrackMode_ValueChanged);
+                        if (WgCurrentTrackData != null) WgCurrentTrackData.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(WgCurrentTrackData_ValueChanged);
+                        if (nWgMainCurrent != null) nWgMainCurrent.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgMainCurrent_ValueChanged);
+                        if (nWgInputs != null) nWgInputs.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgInputs_ValueChanged);
+                        if (nWgWeldLength != null) nWgWeldLength.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgWeldLength_ValueChanged);
+                        if (nWgVoltage != null) nWgVoltage.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgVoltage_ValueChanged);
+                        if (nWgCurrent != null) nWgCurrent.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(nWgCurrent_ValueChanged);
+                        if (psWgLatestCorr != null) psWgLatestCorr.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(psWgLatestCorr_ValueChanged);
+                        if (psWgTotalCorr != null) psWgTotalCorr.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(psWgTotalCorr_ValueChanged);
+                        if (IntCdata != null) IntCdata.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(IntCdata_ValueChanged);
+                        if (IntWeave != null) IntWeave.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(IntWeave_ValueChanged);
+                        if (stWgSeamName != null) stWgSeamName.ValueChanged -= new ABB.Robotics.Controllers.RapidDomain.DataValueChangedEventHandler(stWgSeamName_ValueChanged);
 
                         if (soAwRunning != null) {
                               soAwRunning.Changed -= new ABB.Robotics.Controllers.IOSystemDomain.SignalChangedEventHandler(soAwRunning_Changed);
